@@ -1,0 +1,5 @@
+namespace belrilor.Data;
+
+public class ApplicationDbContext
+{
+}
