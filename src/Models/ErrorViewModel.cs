@@ -1,0 +1,6 @@
+namespace belrilor.Models;
+
+public class ErrorViewModel
+{
+    public string? RequestId { get; set; }
+}
