@@ -4,5 +4,5 @@ builder.Services.AddSingleton<belrilor.Services.SupabaseService>();
 
 var app = builder.Build();
 app.UseExceptionHandler("/Home/Error");
-app.MapControllerRoute(name: "default", pattern: "{controller=Home}/{action=Index}/{id?}");
+app.MapControllerRoute("default", "{controller=Home}/{action=Index}/{id?}");
 app.Run();
