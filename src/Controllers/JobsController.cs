@@ -62,12 +62,14 @@ public class JobsController : Controller
         return PartialView("_JobDetailsModal", job);
     }
     [HttpPost]
-    [IgnoreAntiforgeryToken]
+    [ValidateAntiForgeryToken]
     public async Task<IActionResult> UpdatePrice(string id, decimal price)
     {
         var job = await _supabase.From<JobViewModel>()
                                  .Filter("id", Constants.Operator.Equals, id)
                                  .Single();
+
+        if (job == null) return NotFound();
 
         job.Price = price; // Update the value
 
@@ -75,12 +77,14 @@ public class JobsController : Controller
         return Ok();
     }
     [HttpPost]
-    [IgnoreAntiforgeryToken]
+    [ValidateAntiForgeryToken]
     public async Task<IActionResult> UpdateStatus(string id, string status, string adminNotes)
     {
         var job = await _supabase.From<JobViewModel>()
                                  .Filter("id", Constants.Operator.Equals, id)
                                  .Single();
+
+        if (job == null) return NotFound();
 
         job.Status = status;
         job.Admin_Notes = adminNotes;
@@ -91,7 +95,7 @@ public class JobsController : Controller
         return Ok();
     }
     [HttpPost]
-    [IgnoreAntiforgeryToken]
+    [ValidateAntiForgeryToken]
     public async Task<IActionResult> AssignOfficer(string jobId, string officerId)
     {
         // 1. Get the job first to ensure we have the full object (required for .Update)
@@ -114,6 +118,7 @@ public class JobsController : Controller
         return Ok();
     }
     [HttpPost]
+    [ValidateAntiForgeryToken]
     public async Task<IActionResult> SendMessage(Guid jobId, string content)
     {
         var message = new MessageViewModel

@@ -1,5 +1,5 @@
-// Stand-in for the Supabase C# client package, which no registry here serves: the members called here,
-// run on PostgreSQL through Npgsql. url is an Npgsql connection string; key goes unused.
+// Stand-in for the Supabase C# client, which no registry here serves: the called members, run on
+// PostgreSQL through Npgsql. url is an Npgsql connection string.
 using Npgsql;
 using Supabase.Postgrest.Models;
 

@@ -1,4 +1,4 @@
-// Stand-in for the Supabase client's query on one table, run on PostgreSQL through Npgsql.
+// Stand-in for the Supabase client's table query, run on PostgreSQL through Npgsql.
 using System.Reflection;
 using Npgsql;
 using Supabase.Postgrest.Attributes;
