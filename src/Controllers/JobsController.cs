@@ -43,12 +43,12 @@ public class JobsController : Controller
 
         ViewBag.Messages = msgResp.Models ?? new List<MessageViewModel>();
 
-        // 2. Get all officers for the dropdown
+        // Get all officers for the dropdown
         var officerResp = await _supabase.From<FieldOfficerViewModel>().Get();
         var officers = officerResp.Models ?? new List<FieldOfficerViewModel>();
         ViewBag.Officers = officers;
 
-        // 3. Find the assigned officer manually
+        // Find the assigned officer manually
         FieldOfficerViewModel? assigned = null;
         if (job.Assigned_Officer_Id.HasValue)
         {
@@ -56,7 +56,7 @@ public class JobsController : Controller
             assigned = officers.FirstOrDefault(o => o.Id == job.Assigned_Officer_Id.Value);
         }
 
-        // 4. Pass it to the ViewBag
+        // Pass it to the ViewBag
         ViewBag.AssignedOfficer = assigned;
 
         return PartialView("_JobDetailsModal", job);
@@ -98,19 +98,19 @@ public class JobsController : Controller
     [ValidateAntiForgeryToken]
     public async Task<IActionResult> AssignOfficer(string jobId, string officerId)
     {
-        // 1. Get the job first to ensure we have the full object (required for .Update)
+        // Get the job first to ensure we have the full object (required for .Update)
         var job = await _supabase.From<JobViewModel>()
                                  .Filter("id", Constants.Operator.Equals, jobId)
                                  .Single();
 
         if (job == null) return BadRequest("Job not found");
 
-        // 2. Update the properties on the C# object
+        // Update the properties on the C# object
         job.Assigned_Officer_Id = Guid.Parse(officerId);
         job.Assigned_At = DateTime.UtcNow;
         job.Assigned_By = "admin-001"; // Admin identity
 
-        // 3. Push the entire object back to Supabase
+        // Push the entire object back to Supabase
         await _supabase.From<JobViewModel>()
                     .Filter("id", Constants.Operator.Equals, jobId)
                     .Update(job);
