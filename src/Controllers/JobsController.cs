@@ -23,9 +23,7 @@ public class JobsController : Controller
             .Limit(30)
             .Get();
 
-        var jobs = response.Models;
-
-        return View(jobs);
+        return View(response.Models);
     }
     public async Task<IActionResult> DetailsModal(Guid id)
     {
